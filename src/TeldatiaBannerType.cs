@@ -1,0 +1,11 @@
+/// <summary>
+/// The AdMob banner sizes TeldatiaAdMob can show.
+/// </summary>
+public enum TeldatiaBannerType {
+    Default,
+    Phone_320x50,
+    Pad_468x60,
+    Pad_728x90,
+    Pad_320x250,
+    SmartBanner,
+}
