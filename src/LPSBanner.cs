@@ -101,16 +101,16 @@ public class LPSBanner : ITeldatiaLPSBanner {
 	}
 
 	/// <summary>
-	/// This scales relative to the current scale. For a plane of base size 200 at scale 1, a new
-	/// size of 400 gives a scale of 2.
+	/// The scale is the ratio of the new size to the plane's base size, whatever the scale was
+	/// before. For a plane of base size 200, a new size of 400 gives a scale of 2.
 	/// </summary>
 	public void SetBannerSize( Vector2 iSize )
 	{
 		// 先找到目前比例
 		Vector2 l_Size = m_Plane.GetBannerSize();
 		Vector3 l_LocalScale = m_Banner.transform.localScale;
-		l_LocalScale.x *= iSize.x / l_Size.x;
-		l_LocalScale.y *= iSize.y / l_Size.y;
+		l_LocalScale.x = iSize.x / l_Size.x;
+		l_LocalScale.y = iSize.y / l_Size.y;
 		m_Banner.transform.localScale = l_LocalScale;
 	}
 

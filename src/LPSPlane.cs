@@ -195,9 +195,16 @@ public class LPSPlane
 		return m_BannerSize;
 	}
 
+	/// <summary>
+	/// iPos is the plane's top-left corner in GUI pixels (origin top-left). The plane's centre goes
+	/// to the world point under iPos plus half its size, at its present depth before the camera.
+	/// </summary>
 	public void SetPosition(Vector2 iPos)
 	{
-
+		Transform l_Camera = Camera.mainCamera.transform;
+		Vector2 l_Center = iPos + m_BannerSize * 0.5f;
+		float l_Depth = Vector3.Dot(m_BannerObject.transform.position - l_Camera.position, l_Camera.forward);
+		m_BannerObject.transform.position = Camera.mainCamera.ScreenToWorldPoint(new Vector3(l_Center.x, Screen.height - l_Center.y, l_Depth));
 	}
 
 	public void SetTexture(Texture iTexture)

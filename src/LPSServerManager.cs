@@ -238,6 +238,8 @@ public class LPSServerManager
 		// iPOST 不為 null 代表希望達成傳入參數的替換
 		if ( iPOST != null )
 		{
+			// The values go into a copy, so the command's own POST table keeps its empty fields.
+			l_POST = new Hashtable( l_POST );
 			// 是否已完成替換
 			int l_i = 0;
 			// 將傳入參數替換至定義內之 POST

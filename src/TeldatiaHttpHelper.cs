@@ -61,12 +61,12 @@ public class TeldatiaHttpHelper {
 	{
         if (m_WWW.text != null)
         {
-            // Reads "name=value" lines; the result runs from after '=' up to and including the
-            // newline, e.g. "a=12\n" gives "12\n".
+            // Reads "name=value" lines; the result runs from after '=' up to the newline, e.g.
+            // "a=12\n" gives "12".
             int _startIndex = m_WWW.text.IndexOf(iPropertyName);
             int _valueStart = m_WWW.text.IndexOf("=", _startIndex);
             int _valueEnd = m_WWW.text.IndexOf("\n", _valueStart);
-            return m_WWW.text.Substring(_valueStart + 1, _valueEnd - _valueStart);
+            return m_WWW.text.Substring(_valueStart + 1, _valueEnd - _valueStart - 1);
         }
         else
         {
