@@ -75,7 +75,18 @@ public class LPSBannerScene : MonoBehaviour
 		Banner = new LPSBanner();
 		Banner.SetTexture(l_Loader.texture);
 		Banner.SetBannerURL(l_Info["http_url"] as string);
+		LPSDataManager.Instance.BannerADID = l_Info["ad_id"] as string;
 		Banner.OpenBanner();
-		Debug.Log("LPSBanner open, size " + Banner.GetBannerSize());
+	}
+
+	bool m_Open;
+
+	void Update()
+	{
+		if (Banner != null && Banner.IsOpen() != m_Open)
+		{
+			m_Open = Banner.IsOpen();
+			Debug.Log(m_Open ? "LPSBanner open, size " + Banner.GetBannerSize() : "LPSBanner closed");
+		}
 	}
 }
