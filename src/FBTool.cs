@@ -8,7 +8,6 @@ public static class FBTool
 	[Flags]
 	public enum AppPermission
 	{
-		None = 0,
 		Email = 1,
 		PublishStream = 2,
 		// What TeldatiaFacebookManager's calls need: the e-mail, and posts, photos and requests.
