@@ -62,8 +62,9 @@ class JoyStickOnGUI : BannerOnGUI
 			return;
 		}
 
-		// The reset frame adds no time, so each frame is held slightly longer than the gap.
-		if ( m_FrameSleepTime >= m_GapTime )
+		// The reset frame adds no time, so each frame is held slightly longer than the gap. Only
+		// the repaint counts, since OnGUI runs for each event of a frame.
+		if ( m_FrameSleepTime >= m_GapTime && Event.current.type == EventType.Repaint )
 		{
 			m_FrameSleepTime = 0;
 			if ( ++m_PlayIndex >= m_JoyTextures.Count )
@@ -71,7 +72,7 @@ class JoyStickOnGUI : BannerOnGUI
 				m_PlayIndex = 0;
 			}
 		}
-		else
+		else if ( Event.current.type == EventType.Repaint )
 		{
 			m_FrameSleepTime +=  Time.deltaTime;
 		}

@@ -31,7 +31,7 @@ public class LPSManager
 		LPSDataManager.Instance.appID = iAppID;
 		LPSDataManager.Instance.LPSID = iLPSID;
         // An exception thrown while the chain is starting still ends the update, through
-        // OnNetworkException, so IsUpdating does not stay true.
+        // OnNetworkException, so IsUpdating does not stay true and the banners exist.
         try
 		    { CheckUpdate(); }
         catch (Exception e)
@@ -145,6 +145,7 @@ public class LPSManager
 		yield return l_Loader;
 		if ( l_Loader.texture == null)
 		{
+			l_Loader.Dispose();
 			yield break;
 		}
 
@@ -155,6 +156,7 @@ public class LPSManager
 		iBanner.SetTexture( l_Loader.texture );
 
 		iBanner.SetBannerURL( l_BannerInfo[ "http_url" ] as string );
+		l_Loader.Dispose();
 	}
 
 	private bool m_IsNetworkException = false;
@@ -162,7 +164,10 @@ public class LPSManager
 	private void OnNetworkException( Exception e )
 	{
 		m_IsNetworkException = true;
-		UpdateFinish();
+		// As on a failed CheckInternet: the error is marked and the banners are still built, and
+		// InitLPSManager ends the update once they are.
+		m_error = true;
+		TeldatiaTrhead.Start( InitLPSManager() );
 		Debug.Log("OnNetworkException:/n" + e);
 	}
 
@@ -333,13 +338,18 @@ public class LPSManager
 
 	private bool m_UseOnGUI = false;
 
+	/// <summary>Counts the OpenLPS showings, so a timer only closes the showing that started it.
+	/// </summary>
+	private int m_ShowCount = 0;
+
 	/// <summary>
-	/// Closes the banner after iTime seconds, even if the user already closed it and reopened it.
-	/// An earlier timer can therefore cut a later showing short.
+	/// Closes the banner after iTime seconds, unless OpenLPS has shown it again since.
 	/// </summary>
 	private IEnumerator ShowBanner( float iTime )
 	{
+		int l_ShowCount = ++m_ShowCount;
 		yield return new WaitForSeconds( iTime );
-		CloseLPS();
+		if ( l_ShowCount == m_ShowCount )
+			CloseLPS();
 	}
 }

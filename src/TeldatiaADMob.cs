@@ -41,6 +41,7 @@ public class TeldatiaAdMob : MonoBehaviour {
 
         } else {
             Destroy(this);
+            return;
         }
 
         this.gameObject.name = this.GetType().ToString();

@@ -61,11 +61,15 @@ public class TeldatiaHttpHelper {
 	{
         if (m_WWW.text != null)
         {
-            // Reads "name=value" lines; the result runs from after '=' up to the newline, e.g.
-            // "a=12\n" gives "12".
+            // Reads "name=value" lines; the result runs from after '=' up to the newline or the
+            // end, e.g. "a=12\n" gives "12". An absent name gives string.Empty.
             int _startIndex = m_WWW.text.IndexOf(iPropertyName);
+            if (_startIndex < 0)
+                return string.Empty;
             int _valueStart = m_WWW.text.IndexOf("=", _startIndex);
             int _valueEnd = m_WWW.text.IndexOf("\n", _valueStart);
+            if (_valueEnd < 0)
+                _valueEnd = m_WWW.text.Length;
             return m_WWW.text.Substring(_valueStart + 1, _valueEnd - _valueStart - 1);
         }
         else
@@ -109,6 +113,7 @@ public class TeldatiaHttpHelper {
         // Produces "?k1=v1&k2=v2&"; the trailing '&' stays, because the Substring result is
         // discarded.
         string _result = "?";
+        if (m_PostArgs != null)
         foreach (DictionaryEntry _key in m_PostArgs)
         {
             Debug.Log(_key.Key + " , " + (_key.Key == null) + " , " + (_key.Value == null));

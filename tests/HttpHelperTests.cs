@@ -33,15 +33,16 @@ public class HttpHelperTests
 	}
 
 	[Fact]
-	public void Get_ReadsAValueOfANameValueReplyWithoutItsNewline()
+	public void Get_ReadsAValueOfANameValueReplyWithoutItsNewline_AndEmptyForAnAbsentName()
 	{
 		Scene.Load("UIButtons");
 		string l_File = Path.Combine(Application.persistentDataPath, "reply.txt");
-		File.WriteAllText(l_File, "version=12\nhost=localhost\n");
+		File.WriteAllText(l_File, "version=12\nhost=localhost");
 		TeldatiaHttpHelper l_Helper = new TeldatiaHttpHelper("file:///" + l_File);
 		l_Helper.Send();
 		Assert.True(Host.Until(() => l_Helper.isDone, 5));
 		Assert.Equal("12", l_Helper.GET("version"));
 		Assert.Equal("localhost", l_Helper.GET("host"));
+		Assert.Equal(string.Empty, l_Helper.GET("port"));
 	}
 }

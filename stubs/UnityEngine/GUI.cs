@@ -4,6 +4,15 @@ namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
+	public enum EventType { Repaint }
+
+	/// <summary>The GUI event being handled. The host calls OnGUI once a frame, as its repaint.</summary>
+	public class Event
+	{
+		public static Event current { get; } = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public class GUIStyle
 	{
 		public TextAnchor alignment;

@@ -128,7 +128,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A GET, or a POST of the form's fields; a file:/// URL reads the local file.</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		private volatile bool m_Done;
@@ -189,6 +189,13 @@ namespace UnityEngine
 					m_Texture = Texture2D.FromImage(bytes, Path.GetFileName(url));
 				return m_Texture;
 			}
+		}
+
+		/// <summary>Lets go of the response; a texture already handed out stays as it is.</summary>
+		public void Dispose()
+		{
+			m_Bytes = null;
+			m_Texture = null;
 		}
 	}
 
