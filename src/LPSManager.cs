@@ -82,7 +82,7 @@ public class LPSManager
 	public event EventHandler OnBannerClose;
 
 	#region Private methods ...
-	/// <summary>１初始化LPSManager
+	/// <summary>初始化LPSManager
 	/// </summary>
 	private IEnumerator InitLPSManager()
 	{
@@ -111,7 +111,7 @@ public class LPSManager
 		UpdateFinish();
 	}
 
-	/// <summary>１　初始化Banner
+	/// <summary>初始化Banner
 	/// </summary>
 	private IEnumerator InitBanner( 
 		ITeldatiaLPSBanner iBanner )
@@ -172,7 +172,7 @@ public class LPSManager
 	}
 
 
-	/// <summary>０檢查網路狀態並且更新現有資料
+	/// <summary>檢查網路狀態並且更新現有資料
 	/// </summary>
 	private void CheckUpdate( )
 	{
@@ -183,7 +183,7 @@ public class LPSManager
 		};
 
 		// 檢查網路連線情況，檢查方式為向程式指定之網址是否可連線，如連線(網路可用)執行更新其他資料之過程
-		CheckInternet _Check  = new CheckInternet           // １
+		CheckInternet _Check  = new CheckInternet
 		( 
 			new UpdateUserInfo 
 			( 
@@ -269,7 +269,6 @@ public class LPSManager
 			return;
 		}
 
-		// 1. Call the Coroutine from anywhere:
 		TeldatiaTrhead.Start( InitBanner( m_Banner ) );
 
 		m_Banner.OpenBanner();
