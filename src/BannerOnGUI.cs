@@ -27,7 +27,7 @@ public class BannerOnGUI : MonoBehaviour, ITeldatiaLPSBanner
 		m_Style.alignment = TextAnchor.MiddleCenter;
         DontDestroyOnLoad(gameObject);
 
-		string l_FileName =	LPSConfigManager.Instance.GetSettingValue( "Init", "corsstexture" );
+		string l_FileName =	LPSConfigManager.Instance.GetSettingValue( LPSConfigManager.JSON_Init, "corsstexture" );
 		m_CrossTexture = Resources.Load( l_FileName, typeof( Texture2D ) ) as Texture2D;
 
 		if ( m_CrossTexture != null )

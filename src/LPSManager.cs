@@ -25,7 +25,7 @@ public class LPSManager
 		LPSDataManager.CreateInstance();
 		LPSConfigManager.CreateInstance();
 
-		Hashtable l_Server_Command = LPSConfigManager.Instance.GetSettings( "ServerCommand" );
+		Hashtable l_Server_Command = LPSConfigManager.Instance.GetSettings( LPSConfigManager.JSON_ServerCommand );
 		LPSServerManager.CreateInstance();
 		LPSServerManager.Instance.SetServerCommand( l_Server_Command );
 		LPSDataManager.Instance.appID = iAppID;

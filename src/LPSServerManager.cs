@@ -45,7 +45,7 @@ public class LPSServerManager
 	#region Private methods ...
 	private LPSServerManager()
 	{
-		string l_str_Timeout = LPSConfigManager.Instance.GetSettings("Init")[ "timeout" ] as string;
+		string l_str_Timeout = LPSConfigManager.Instance.GetSettings( LPSConfigManager.JSON_Init )[ LPSConfigManager.JSON_Init_Timeout ] as string;
 		m_Timeout = float.Parse( l_str_Timeout );
 	}
 
