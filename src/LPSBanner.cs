@@ -35,7 +35,7 @@ public class LPSBanner : ITeldatiaLPSBanner {
 		SetPosition( ( new Vector2( Screen.width, Screen.height ) - m_Plane.GetBannerSize() ) * 0.5f );
 		
 		// 設定 Cross 圖形
-		SerCrossTexture();
+		SetCrossTexture();
 		m_IsInit = false;
 	}
 
@@ -52,10 +52,10 @@ public class LPSBanner : ITeldatiaLPSBanner {
 		}
 	}
 
-	private void SerCrossTexture ()
+	private void SetCrossTexture ()
 	{
-		Texture2D l_CorssTexture = ( Texture2D ) Resources.Load( "Image/LPS_Close_Buttom", typeof( Texture2D ) );
-		m_Cross.SetTexture (l_CorssTexture);
+		Texture2D l_CrossTexture = ( Texture2D ) Resources.Load( "Image/LPS_Close_Buttom", typeof( Texture2D ) );
+		m_Cross.SetTexture (l_CrossTexture);
 	}
 
 	void OnCloseBanner()
@@ -68,13 +68,13 @@ public class LPSBanner : ITeldatiaLPSBanner {
 	void OnBannerDown()
 	{
  		Application.OpenURL( m_URL );
-	    TeldatiaTrhead.Start ( Serverreport () );
+	    TeldatiaTrhead.Start ( ServerReport () );
 	}
 
 	/// <summary>
 	/// The report is delayed one frame so that it runs after OpenURL has been called.
 	/// </summary>
-	IEnumerator Serverreport()
+	IEnumerator ServerReport()
 	{
 		yield return null;
 

@@ -219,8 +219,8 @@ public class LPSConfigManager{
        
         if (iHashtable.ContainsKey(iKey))
         {
-            Type _str = typeof(T);
-            MethodInfo _methodInfo = _str.GetMethod("Parse", new Type[] { typeof(string) });
+            Type _type = typeof(T);
+            MethodInfo _methodInfo = _type.GetMethod("Parse", new Type[] { typeof(string) });
             if (_methodInfo == null)
                 return default(T);
 

@@ -24,22 +24,22 @@ public class LPSPlane
 		// The camera is moved to the origin while the banner is built, so the banner lands one
 		// unit along world forward and faces back at it. The saved transform is restored at the
 		// end.
-		Transform transform = Camera.mainCamera.transform;
+		Transform cameraTransform = Camera.mainCamera.transform;
 		//Save
-		Vector3 vCameraPos = transform.position;
-		Quaternion quatCameraRotation = transform.rotation;
-		Vector3 vCameraScale = transform.localScale;
+		Vector3 vCameraPos = cameraTransform.position;
+		Quaternion quatCameraRotation = cameraTransform.rotation;
+		Vector3 vCameraScale = cameraTransform.localScale;
 		//Reset
-		transform.position = Vector3.zero;
-		transform.rotation = Quaternion.identity;
-		transform.localScale = Vector3.one;
+		cameraTransform.position = Vector3.zero;
+		cameraTransform.rotation = Quaternion.identity;
+		cameraTransform.localScale = Vector3.one;
 
 		m_BannerObject = new GameObject(GetType().ToString());
 		GameObject.DontDestroyOnLoad(m_BannerObject);
 
 		m_PlaneMesh = CreatePlaneMesh(m_BannerObject);
-		m_BannerObject.transform.position = transform.position + transform.forward;
-		m_BannerObject.transform.LookAt(transform, transform.up);
+		m_BannerObject.transform.position = cameraTransform.position + cameraTransform.forward;
+		m_BannerObject.transform.LookAt(cameraTransform, cameraTransform.up);
 
 		Material mat = CreateMaterial(iShaderName);
 		float val = 100.0f / 255.0f;
@@ -54,9 +54,9 @@ public class LPSPlane
 		m_BannerClick = m_BannerObject.AddComponent<BannerClick>();	
 		m_BannerClick.OnButtonDown += OnButtonDown;
 
-		transform.position = vCameraPos;
-		transform.rotation = quatCameraRotation;
-		transform.localScale = vCameraScale;
+		cameraTransform.position = vCameraPos;
+		cameraTransform.rotation = quatCameraRotation;
+		cameraTransform.localScale = vCameraScale;
 	}
 
 	~LPSPlane()

@@ -9,7 +9,7 @@ public class TeldatiaTrhead : MonoBehaviour {
     private static GameObject threadGameObject = null;
     private static Queue threadObjectQueue;
 
-    private static void CreateGaneObject() {
+    private static void CreateGameObject() {
         threadGameObject = new GameObject("ADThread");
         threadGameObject.AddComponent<TeldatiaTrhead>();
         threadObjectQueue = new Queue();
@@ -22,7 +22,7 @@ public class TeldatiaTrhead : MonoBehaviour {
     /// </summary>
     public static void Start(IEnumerator routine) {
         if (threadGameObject == null) {
-            CreateGaneObject();
+            CreateGameObject();
         }
 
         threadObjectQueue.Enqueue(routine);

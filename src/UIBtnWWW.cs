@@ -40,11 +40,11 @@ public class UIBtnWWW : UIButton
         base.Copy(s, flags);
         if (s is UIBtnWWW)
         {
-            UIBtnWWW rww = (UIBtnWWW) s;
+            UIBtnWWW other = (UIBtnWWW) s;
             // URL is copied only with the Settings flag and only from another UIBtnWWW.
             if ((flags & ControlCopyFlags.Settings) == ControlCopyFlags.Settings)
             {
-                this.URL = rww.URL;
+                this.URL = other.URL;
             }
         }
     }
