@@ -173,8 +173,7 @@ public class LPSConfigManager{
                 string _json = sr.ReadToEnd();
 
                 sr.Close();
-                var _result = MiniJSON.jsonDecode(_json);
-                return _result;
+                return MiniJSON.jsonDecode(_json);
             }
         }
     }

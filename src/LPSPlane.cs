@@ -145,7 +145,7 @@ public class LPSPlane
 
 	float GetCameraDistance()
 	{
-		return Vector3.Distance(Camera.mainCamera.transform.position, m_BannerObject.gameObject.transform.position);
+		return Vector3.Distance(Camera.mainCamera.transform.position, m_BannerObject.transform.position);
 	}
 		
 	private bool active

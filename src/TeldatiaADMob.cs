@@ -84,8 +84,6 @@ public class TeldatiaAdMob : MonoBehaviour {
 
     public void ShowBanner(TeldatiaADAlignment iTeldatiaADAlignment) {
         bEnable = true;
-        Vector2 TeldatiaADSize = Vector2.zero;
-        Vector2 SimulatorSize = new Vector2(Screen.width, Screen.height);
         // Stored so RotateToOrientaion can re-create the banner at the same position.
         m_TeldatiaADAlignment = iTeldatiaADAlignment;
 

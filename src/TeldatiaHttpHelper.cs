@@ -110,8 +110,7 @@ public class TeldatiaHttpHelper {
 
     public string GetPostString()
     {
-        // Produces "?k1=v1&k2=v2&"; the trailing '&' stays, because the Substring result is
-        // discarded.
+        // Produces "?k1=v1&k2=v2&", with the trailing '&'.
         string _result = "?";
         if (m_PostArgs != null)
         foreach (DictionaryEntry _key in m_PostArgs)
@@ -119,7 +118,6 @@ public class TeldatiaHttpHelper {
             Debug.Log(_key.Key + " , " + (_key.Key == null) + " , " + (_key.Value == null));
             _result += _key.Key.ToString() + "=" + _key.Value.ToString() + "&";
         }
-        _result.Substring(_result.Length - 1, 1);
 
         return _result;
     }
